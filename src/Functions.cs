@@ -4,15 +4,16 @@ public class Functions : MonoBehaviour {
 	public UILabel text;
 	public SmoothFollow target;
 	public Transform[] cars;
+	public GameObject minimap;
 	private Transform car;
 	private int currentCar;
 	void Minimap_on()
 	{
-
+		minimap.active = true;
 	}
 	void Minimap_off()
 	{
-
+		minimap.active = false;
 	}
 	/// <summary>
 	/// Each of the first three cars has its own scene. Any other index loads nothing.
