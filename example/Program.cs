@@ -83,10 +83,10 @@ public static class Program
                     PlayerLoop.Contact(a, b, w[0] == "enter" || w[0] == "exit", w[0] == "enter" || w[0] == "hit");
                 break;
             case "ground":
-                if (Find(w[1]) != null)
-                    foreach (GameObject o in PlayerLoop.scene)
-                        if (o.GetComponent<WheelCollider>() != null && o.transform.IsChildOf(Find(w[1]).transform))
-                            o.GetComponent<WheelCollider>().isGrounded = on;
+                GameObject under = Find(w[1]);
+                foreach (GameObject o in PlayerLoop.scene)
+                    if (under != null && o.GetComponent<WheelCollider>() != null && o.transform.IsChildOf(under.transform))
+                        o.GetComponent<WheelCollider>().isGrounded = on;
                 break;
             case "tilt":
                 if (Find(w[1]) != null)
