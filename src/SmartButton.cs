@@ -18,10 +18,11 @@ public class SmartButton : MonoBehaviour
                 pressed = true;
         }
 
+        bool held = buttonState == ButtonState.Down || buttonState == ButtonState.Stay;
         if (pressed)
-            buttonState = buttonState == ButtonState.Down || buttonState == ButtonState.Stay ? ButtonState.Stay : ButtonState.Down;
+            buttonState = held ? ButtonState.Stay : ButtonState.Down;
         else
-            buttonState = buttonState == ButtonState.Down || buttonState == ButtonState.Stay ? ButtonState.Up : ButtonState.None;
+            buttonState = held ? ButtonState.Up : ButtonState.None;
     }
 
     void OnGUI()
