@@ -407,7 +407,9 @@ public class CarEngine : MonoBehaviour {
         // True while the handbrake is on or its drag is still recovering.
         if (initialDragMultiplierX > dragMultiplier.x)
         {            
-            resultingDrag.x /= relativeVelocity.magnitude / (topSpeed / (1 + 2 * handbrakeXDragFactor));
+            // At rest the sideways drag is already zero; dividing would give NaN.
+            if (relativeVelocity.magnitude > 0)
+                resultingDrag.x /= relativeVelocity.magnitude / (topSpeed / (1 + 2 * handbrakeXDragFactor));
             resultingDrag.z *= 1 + Mathf.Abs(Vector3.Dot(rbody.velocity.normalized, tform.forward));
             resultingDrag += rbody.velocity * Mathf.Clamp01(rbody.velocity.magnitude / topSpeed);
         }
@@ -508,7 +510,8 @@ public class CarEngine : MonoBehaviour {
         rbodyVelocity = rbody.velocity;
 
         // Set this for everyone to see
-        relativeEnginePower = Mathf.Abs(currentEnginePower / targetEnginePower) * (1 + (currentGear / 3));
+        // Gear 0 has no forward target, so reverse power is measured against engineForceRear.
+        relativeEnginePower = Mathf.Abs(currentEnginePower / (currentGear > 0 ? targetEnginePower : engineForceRear)) * (1 + (currentGear / 3));
     }
 
     private void CalculateState()
@@ -672,8 +675,9 @@ public class CarEngine : MonoBehaviour {
                 //This line rotates car when handbrake is on.
                 handbrakeDirection = Mathf.Clamp(rbody.angularVelocity.y*5, -1f, 1f) * Mathf.Sign(relativeVelocity.z);
                 // Pivots around the midpoint of frontWheels[0] and [1], so this needs at least two
-                // front wheels. The turn fades to zero as speed nears topSpeed.
-                tform.RotateAround(tform.TransformPoint((frontWheels[0].localPosition + frontWheels[1].localPosition) * 0.5f), tform.up, rbody.velocity.magnitude * Mathf.Clamp01(1f -(rbody.velocity.magnitude / topSpeed)) * handbrakeDirection * Time.deltaTime * 5);
+                // front wheels. Start put them under their tires, so their world positions are used.
+                // The turn fades to zero as speed nears topSpeed.
+                tform.RotateAround((frontWheels[0].position + frontWheels[1].position) * 0.5f, tform.up, rbody.velocity.magnitude * Mathf.Clamp01(1f -(rbody.velocity.magnitude / topSpeed)) * handbrakeDirection * Time.deltaTime * 5);
             }
         }
     }

@@ -7,11 +7,8 @@ public class ColCotroller : MonoBehaviour {
     {
         if (col.gameObject.tag == "wheel")
         {
-            SoundPlayer.PlaySound("win");
-            NGameMenu.Instance.OnWon();
-            // Removing the component stops OnTriggerStay from reporting the win again on later
-            // frames.
-            Destroy(this);
+            // ParkingController wins the level once every spot reports a wheel.
+            isCollided = true;
         }
 
     }

@@ -30,6 +30,14 @@ public class JobTests
         Assert.Single(Regex.Matches(printed, "sound win"));
         Assert.True(Program.Find("won").active);
         Assert.Equal(NGameMenu.GameState.Won, NGameMenu.Instance.State);
+
+        // With a second spot, one wheel in the first wins nothing until the second has one too.
+        Script.Play("scene Game1; frames 1");
+        GameObject rear = new GameObject("rear");
+        rear.AddComponent<Collider>();
+        Script.Get<ParkingController>("controls").colliders = new[] { Script.Get<ColCotroller>("slot"), rear.AddComponent<ColCotroller>() };
+        Assert.DoesNotContain("sound win", Script.Play("enter slot FL; frames 3"));
+        Assert.Contains("sound win", Script.Play("enter rear RL; frames 2"));
     }
 
     [Fact]

@@ -35,6 +35,7 @@ public class RuleTests
         Script.Play("touch 1 100 150; frames 20; lift 1");
         Assert.True(car.GetComponent<Rigidbody>().velocity.z < -1);
         Assert.Equal(0, car.CurrentGear);
+        Assert.InRange(car.GetComponent<AudioSource>().pitch, 0.5f, 1.5f);
     }
 
     [Fact]
