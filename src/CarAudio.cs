@@ -64,7 +64,7 @@ public class CarAudio : MonoBehaviour {
         else if (hits.Length > 0) {
             // Range with int arguments excludes the upper bound, so every index of hits can be
             // picked.
-            AudioClip clip = hits[UnityEngine.Random.Range(0, hits.Length)] as AudioClip;
+            AudioClip clip = hits[UnityEngine.Random.Range(0, hits.Length)];
             audioSource.PlayOneShot(clip);
         }
     }
