@@ -651,7 +651,7 @@ public class CarEngine : MonoBehaviour {
                 // maximum wheel rotation of 30 degrees.
 
 
-                float magicVariable = 3f / Mathf.Sin((90f - (steer * 30f)) * (Mathf.Deg2Rad));
+                float magicVariable = 3f / Mathf.Sin((90f - (steer * maximumTurn)) * (Mathf.Deg2Rad));
 
                 // Another thing here is coefficient modifies steering.
                 // It's value is minimal (-1.15f..1.15f) when velocity is 0 and maximum (-1..1 or any other) when velocity is max.
