@@ -360,10 +360,10 @@ public class CarEngine : MonoBehaviour {
             // Evaluate Steers
             if (wheel.SteerWheel)
             {
-                Vector3 tempVelo = wheel.WheelGraphic.parent.localEulerAngles;
+                Vector3 columnAngles = wheel.WheelGraphic.parent.localEulerAngles;
                 // steer 0.5 turns the column 15 degrees.
-                tempVelo.y = steer * maximumTurn;
-                wheel.WheelGraphic.parent.localEulerAngles = tempVelo;
+                columnAngles.y = steer * maximumTurn;
+                wheel.WheelGraphic.parent.localEulerAngles = columnAngles;
                 // Ground speed divided by radius is the spin rate in rad/s. At 5 m/s with radius
                 // 0.35 that is about 14.3 rad/s, or roughly 820 degrees per second.
                 wheel.TireGraphic.Rotate(Vector3.right * (wheel.GroundSpeed.z / col.radius) * Time.deltaTime * Mathf.Rad2Deg);
@@ -431,18 +431,18 @@ public class CarEngine : MonoBehaviour {
 
     private void UpdateFriction(Vector3 relativeVelocity)
     {
-        float sqVelo = Mathf.Abs(relativeVelocity.x);
-        float sqBool = 0;
+        float sidewaysSpeed = Mathf.Abs(relativeVelocity.x);
+        float sqForwardSpeed = 0;
         // Mathf.Sign(0) is 1, so boost 0 counts as positive. The squared forward speed only adds
         // when the car moves against the input.
         if (!HaveTheSameSign(relativeVelocity.z, boost))
         {
-            sqBool = relativeVelocity.z * relativeVelocity.z;
+            sqForwardSpeed = relativeVelocity.z * relativeVelocity.z;
         }
         // Grip drops with sliding speed, never below friction / 6 (166 for 1000, by integer
         // division). With vx 3, z -4 and boost 1: 1000 - 19 * 10 = 810, and the asymptote is 620.
-        wfc.extremumValue = Mathf.Clamp(friction - ((sqVelo + sqBool) * 10), friction / 6, friction);
-        wfc.asymptoteValue = Mathf.Clamp(friction - ((sqVelo + sqBool) * 20), friction / 6, friction);
+        wfc.extremumValue = Mathf.Clamp(friction - ((sidewaysSpeed + sqForwardSpeed) * 10), friction / 6, friction);
+        wfc.asymptoteValue = Mathf.Clamp(friction - ((sidewaysSpeed + sqForwardSpeed) * 20), friction / 6, friction);
 
         float brakeFriction = 0;
         // Coasting below 10 m/s brakes with 500 at rest, falling to 0 at 10 m/s. z 4 gives 300.
