@@ -316,7 +316,6 @@ public class CarEngine : MonoBehaviour {
         tform.position += Vector3.up * .5f;
         rbody.velocity = Vector3.zero;
         rbody.angularVelocity = Vector3.zero;
-        rbody.angularVelocity = Vector3.zero;
         resetTimer = 0;
         currentEnginePower = 0;
     }
@@ -685,7 +684,7 @@ public class CarEngine : MonoBehaviour {
     private bool HaveTheSameSign(float first, float second)
     {
         // Mathf.Sign(0) is 1, so zero counts as positive.
-        return Mathf.Sign(first) == Mathf.Sign(second) ? true : false;
+        return Mathf.Sign(first) == Mathf.Sign(second);
     }
 
     // Evaluates the softness of turn according to current speed
